@@ -1,0 +1,23 @@
+using BLL.Interfaces.Validation;
+using DAL.Interfaces;
+
+namespace BLL.Services.Validation
+{
+    public class ValidationAgreementService : IValidationAgreementService
+    {
+        private readonly IUnitOfWork _uow;
+        public async Task<bool> ValidateAgreement(DateTime? startDate, DateTime? endDate, AgreementType type)
+        {
+            if (startDate == null && endDate != null)
+            {
+                return false;
+            }
+            if (startDate != null && endDate != null)
+            {
+               return startDate <= endDate;
+            }
+
+            return true;
+        }
+    }
+}
