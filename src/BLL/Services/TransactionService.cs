@@ -79,7 +79,7 @@ namespace BLL.Services
 
                 if (flat != null && item.Status == Common.Enums.TransactionStatus.Paid)
                 {
-                    oldItem.InternalFlatId = flat.Id;
+                    oldItem.InternalFlatId = flat.InternalId;
                     oldItem.Flat = flat;
                     if (item.IsFlatBalance)
                     {

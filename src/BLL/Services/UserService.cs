@@ -20,7 +20,7 @@ namespace BLL.Services
 
         public async Task<UserDTO?> GetById(int id)
         {
-            var user = await _uow.UserRepository.GetById(id);
+            var user = await _uow.UserRepository.GetByID(id);
 
             var userDTO = _mapper.Map<User, UserDTO>(user);
 
@@ -29,7 +29,7 @@ namespace BLL.Services
 
         public async Task Update(UserUpdateDTO item)
         {
-            var oldItem = await _uow.UserRepository.GetById(item.Id);
+            var oldItem = await _uow.UserRepository.GetByID(item.Id);
 
             if (oldItem != null)
             {

@@ -1,4 +1,5 @@
 using BLL.Interfaces.Validation;
+using Common.Enums;
 using DAL.Interfaces;
 
 namespace BLL.Services.Validation

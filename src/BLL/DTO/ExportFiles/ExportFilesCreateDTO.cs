@@ -1,0 +1,3 @@
+namespace BLL.DTO.ExportFiles;
+
+public record ExportFilesCreateDTO(string FileName, int CountAll, int CountSuccessful, string Hash);

@@ -1,0 +1,6 @@
+namespace BLL.Interfaces.Validation;
+
+public interface IValidationExportFilesService
+{
+    Task<bool> CanSync(string hash);
+}

@@ -1,0 +1,5 @@
+namespace Common.Enums;
+
+public enum AgreementType
+{
+}

@@ -1,0 +1,19 @@
+namespace Common.Enums;
+
+public enum ExpensesType
+{
+    Rent,
+    Water,
+    Electricity,
+    Furniture,
+    Heat,
+    Internet,
+    Other,
+    ADMINISTRATIONS,
+    UTILITIES,
+    DETERGENT,
+    ADVERTISING,
+    GAS,
+    RENT = Rent,
+    WATER = Water
+}

@@ -1,0 +1,8 @@
+namespace Common.Enums;
+
+public enum RentalContractStatus
+{
+    Active,
+    Closed,
+    STATUS_ACTIVE = Active
+}

@@ -1,0 +1,15 @@
+using Common.Enums;
+
+namespace DAL.Entities;
+
+public class Expenses
+{
+    public int Id { get; set; }
+    public ExpensesType Type { get; set; }
+    public ExpensesStatus Status { get; set; }
+    public DateTime CreateTime { get; set; }
+    public decimal? Value { get; set; }
+    public string? AccountNumber { get; set; }
+    public int FlatId { get; set; }
+    public virtual Flat Flat { get; set; } = null!;
+}
