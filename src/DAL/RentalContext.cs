@@ -22,4 +22,10 @@ public class RentalContext : DbContext
     {
         optionsBuilder.UseLazyLoadingProxies();
     }
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        // A payment outlives its flat, as a payment for an unknown flat does.
+        modelBuilder.Entity<Transaction>().HasOne(x => x.Flat).WithMany().OnDelete(DeleteBehavior.SetNull);
+    }
 }

@@ -21,7 +21,8 @@ public class AccountTests : DbTest
 
         await Tenants.Update(new TenantUpdateDTO { Id = ann.Id, Email = "Anna@Mail.com" });
         await Tenants.Block(ann.Id, true);
-        Assert.Equal(("anna@mail.com", UserStatus.Banned), ((await Tenants.GetById(ann.Id))!.Email, (await Tenants.GetById(ann.Id))!.Status));
+        var blocked = await Tenants.GetById(ann.Id);
+        Assert.Equal(("anna@mail.com", UserStatus.Banned), (blocked!.Email, blocked.Status));
         await Tenants.Block(ann.Id, false);
         Assert.Equal(UserStatus.Active, (await Tenants.GetById(ann.Id))!.Status);
 

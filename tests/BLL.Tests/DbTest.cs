@@ -64,5 +64,11 @@ public abstract class DbTest : IDisposable
         return Expenses.Create(new ExpensesCreateDTO(type, status, DateTime.UtcNow, value, "UA1", flatId));
     }
 
+    // Rows of a bank payment file: flat number, receipt or licence number, amount.
+    protected static List<(string, string, decimal, string, string, DateTime)> Rows(params (string Flat, string Number, decimal Amount)[] rows)
+    {
+        return rows.Select(x => (x.Flat, x.Number, x.Amount, "rent", "0", new DateTime(2026, 12, 1))).ToList();
+    }
+
     public void Dispose() => _connection.Dispose();
 }

@@ -17,7 +17,9 @@ public class FlatServiceTests : DbTest
         Assert.Equal(flatId, (await Flats.GetAllByTenantId(tenantId)).Single().Id);
         Assert.Equal(flatId, (await Flats.GetAllByEmployeeId(7)).Single().Id);
         Assert.Empty(await Flats.GetAllByEmployeeId(8));
+        await ExportFiles.Create("h1", "f.csv", Rows(), Rows(("202", "R1", 100)));
 
+        NewRequest();
         await Flats.Delete(flatId);
 
         Assert.Null(await Flats.GetById(flatId));
@@ -32,6 +34,7 @@ public class FlatServiceTests : DbTest
         await AddExpense(flatId, ExpensesType.Rent, 500);
         await AddExpense(flatId, ExpensesType.Water, 40);
 
+        NewRequest();
         var all = (await Flats.GetAllWithContract()).ToList();
         var byLandlord = (await Flats.GetAllWithContractByLandlordId(landlordId)).ToList();
 

@@ -6,11 +6,6 @@ namespace BLL.Tests;
 
 public class ImportTests : DbTest
 {
-    private static List<(string, string, decimal, string, string, DateTime)> Rows(params (string Flat, string Number, decimal Amount)[] rows)
-    {
-        return rows.Select(x => (x.Flat, x.Number, x.Amount, "rent", "0", new DateTime(2026, 12, 1))).ToList();
-    }
-
     [Fact]
     public async Task Import_CreditsFlatAndTellsWhetherFileIsIn()
     {
@@ -35,7 +30,8 @@ public class ImportTests : DbTest
         var second = await ExportFiles.Create("h2", "g.csv", Rows(("101", "L1", 200)), Rows(("999", "R9", 50)));
 
         NewRequest();
-        Assert.Equal((2, 1), ((await ExportFiles.GetById(first)).CountAll, (await ExportFiles.GetById(first)).CountSuccessful));
+        var file = await ExportFiles.GetById(first);
+        Assert.Equal((2, 1), (file.CountAll, file.CountSuccessful));
         Assert.Equal(0, (await ExportFiles.GetById(second)).CountSuccessful);
         Assert.Equal(200, (await Uow.LandlordRepository.GetByID(landlordId))!.Balance);
         Assert.Equal(0, (await Flats.GetById(flatId)).Balance);
