@@ -24,7 +24,8 @@ public class AccountTests : DbTest
         var blocked = await Tenants.GetById(ann.Id);
         Assert.Equal(("anna@mail.com", UserStatus.Banned), (blocked!.Email, blocked.Status));
         await Tenants.Block(ann.Id, false);
-        Assert.Equal(UserStatus.Active, (await Tenants.GetById(ann.Id))!.Status);
+        var unblocked = await Tenants.GetById(ann.Id);
+        Assert.Equal((UserStatus.Active, ann.PasswordHash), (unblocked!.Status, unblocked.PasswordHash));
 
         await Tenants.Delete(ann.Id);
 

@@ -49,7 +49,12 @@ public class ExpensesServiceTests : DbTest
         var (_, flatId, tenantId) = await Seed();
         var rent = await AddExpense(flatId, ExpensesType.Rent, 500);
 
+        var (_, emptyFlatId, _) = await Seed(102, RentalContractStatus.Closed);
+        var unlet = await AddExpense(emptyFlatId, ExpensesType.Rent, 300);
+
         Assert.Equal(tenantId, (await Expenses.GetTenantByExpensesId(rent.expensesId)).Id);
+        Assert.Null(await Expenses.GetTenantByExpensesId(unlet.expensesId));
+        Assert.Null(await Expenses.GetTenantByExpensesId(999));
     }
 
     [Fact]

@@ -53,9 +53,11 @@ public class FlatServiceTests : DbTest
             new() { Type = ExpensesType.Rent, Status = ExpensesStatus.Actual, Value = 500 },
             new() { Type = ExpensesType.Water, Status = ExpensesStatus.Actual, Value = 40 },
             new() { Type = ExpensesType.Heat, Status = ExpensesStatus.Closed, Value = 60 },
+            new() { Type = ExpensesType.Other, Status = ExpensesStatus.Actual, Value = 5 },
         };
 
-        Assert.Equal(540, Flats.GetMonthlyPayment(expenses));
-        Assert.Equal(490, Flats.GetOldMonthlyPayment(expenses, ExpensesType.Rent, 450));
+        Assert.Equal(545, Flats.GetMonthlyPayment(expenses));
+        Assert.Equal(495, Flats.GetOldMonthlyPayment(expenses, ExpensesType.Rent, 450));
+        Assert.Equal(543, Flats.GetOldMonthlyPayment(expenses, ExpensesType.Other, 3));
     }
 }

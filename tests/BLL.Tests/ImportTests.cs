@@ -28,15 +28,17 @@ public class ImportTests : DbTest
 
         var first = await ExportFiles.Create("h1", "f.csv", Rows(("101", "L1", 200)), Rows(("999", "R9", 50)));
         var second = await ExportFiles.Create("h2", "g.csv", Rows(("101", "L1", 200)), Rows(("999", "R9", 50)));
+        var nextMonth = new List<(string, string, decimal, string, string, DateTime)> { ("101", "L1", 200, "rent", "0", new DateTime(2027, 1, 1)) };
+        await ExportFiles.Create("h3", "h.csv", nextMonth, Rows());
 
         NewRequest();
         var file = await ExportFiles.GetById(first);
         Assert.Equal((2, 1), (file.CountAll, file.CountSuccessful));
         Assert.Equal(0, (await ExportFiles.GetById(second)).CountSuccessful);
-        Assert.Equal(200, (await Uow.LandlordRepository.GetByID(landlordId))!.Balance);
+        Assert.Equal(400, (await Uow.LandlordRepository.GetByID(landlordId))!.Balance);
         Assert.Equal(0, (await Flats.GetById(flatId)).Balance);
         var all = (await Transactions.GetAll()).ToList();
-        Assert.Equal(2, all.Count);
+        Assert.Equal(3, all.Count);
         Assert.Null(all.Single(x => x.Status == TransactionStatus.Error).FlatId);
     }
 
@@ -60,8 +62,9 @@ public class ImportTests : DbTest
     public async Task Transactions_AreListedSettledAgainstFlatAndDeleted()
     {
         var (_, flatId, _) = await Seed();
-        await ExportFiles.Create("h1", "f.csv", Rows(), Rows(("999", "R9", 50)));
+        var fileId = await ExportFiles.Create("h1", "f.csv", Rows(), Rows(("999", "R9", 50)));
         var id = (await Transactions.GetAll()).Single().Id;
+        var created = await Transactions.Create(new TransactionCreateDTO(null, 5, TransactionStatus.Error, null, fileId!.Value, "new", "h", DateTime.UtcNow));
 
         await Transactions.Update(new TransactionUpdateDTO { Id = id, FlatId = flatId, Status = TransactionStatus.Paid, Description = "fixed", Sum = 50, IsFlatBalance = true });
 
@@ -71,7 +74,9 @@ public class ImportTests : DbTest
 
         await Transactions.Delete(id);
 
+        NewRequest();
         Assert.Null(await Transactions.GetById(id));
+        Assert.Equal("new", (await Transactions.GetById(created))!.Description);
     }
 
     [Fact]
@@ -82,6 +87,7 @@ public class ImportTests : DbTest
         var id = (await Transactions.GetAll()).Single().Id;
 
         await Transactions.Update(new TransactionUpdateDTO { Id = id, FlatId = flatId, Status = TransactionStatus.Paid, Sum = 30 });
+        await Transactions.Update(new TransactionUpdateDTO { Id = id, FlatId = flatId, Status = TransactionStatus.Paid, Description = "edited", Sum = 30 });
         await Transactions.Update(new TransactionUpdateDTO { Id = id, FlatId = flatId, Status = TransactionStatus.Error, Sum = 20, IsFlatBalance = true });
 
         NewRequest();

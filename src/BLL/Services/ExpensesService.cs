@@ -65,8 +65,13 @@ public class ExpensesService : IExpensesService
 
         var expnese = tenants.FirstOrDefault();
 
+        if (expnese == null)
+        {
+            return null;
+        }
+
         var tenant = (await _uow.FlatRepository.GetByPredicate(x => x.Id == expnese.FlatId)).FirstOrDefault()
-            .RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.STATUS_ACTIVE).Tenant;
+            .RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.STATUS_ACTIVE)?.Tenant;
 
         var tenantDTO = _mapper.Map<Tenant, TenantDTO>(tenant);
 

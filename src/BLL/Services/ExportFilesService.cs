@@ -79,7 +79,7 @@ namespace BLL.Services
             foreach (var tr in dataPayments)
             {
                 int flatNumber = Convert.ToInt32(tr.landlordPersonalAccountNumber);
-                string originalStr = tr.landlordPersonalAccountNumber + tr.receiptNumber + tr.amount.ToString() + tr.amount.ToString() + tr.comment + tr.isError;
+                string originalStr = tr.landlordPersonalAccountNumber + tr.receiptNumber + tr.amount.ToString() + tr.createdAt.ToString() + tr.comment + tr.isError;
                 string trHash = Hash.CreateSHA256(originalStr);
 
                 var hasSameTransaction = allTransactionDTOs.Any(x => x.Hash == trHash);
@@ -111,7 +111,7 @@ namespace BLL.Services
             foreach (var tr in transactions)
             {
                 int flatNumber = Convert.ToInt32(tr.landlordID);
-                string originalStr = tr.landlordID + tr.rentalLicenseNumber + tr.amount.ToString() + tr.amount.ToString() + tr.comment + tr.isError;
+                string originalStr = tr.landlordID + tr.rentalLicenseNumber + tr.amount.ToString() + tr.createdAt.ToString() + tr.comment + tr.isError;
                 string trHash = Hash.CreateSHA256(originalStr);
 
                 var hasSameTransaction = allTransactionDTOs.Any(x => x.Hash == trHash);

@@ -74,7 +74,8 @@ namespace BLL.Services
             var internet = typeS != ExpensesType.Internet ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Internet)?.Value ?? decimal.Zero : oldSum;
             var rent = typeS != ExpensesType.Rent ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Rent)?.Value ?? decimal.Zero : oldSum;
             var water = typeS != ExpensesType.Water ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Water)?.Value ?? decimal.Zero : oldSum;
-            var sumOfExpenses = rent + heat + furniture + internet + electricity + water;
+            var other = typeS != ExpensesType.Other ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Other)?.Value ?? decimal.Zero : oldSum;
+            var sumOfExpenses = rent + heat + furniture + internet + electricity + water + other;
 
             return sumOfExpenses;
         }

@@ -78,7 +78,6 @@ namespace BLL.Services
             {
                 oldItem.Status = blocked ? Common.Enums.UserStatus.Banned : Common.Enums.UserStatus.Active ;
                 oldItem.RefreshToken = "1";
-                oldItem.PasswordHash = "1";
 
                 await _uow.TenantRepository.Update(oldItem);
                 _uow.Commit();

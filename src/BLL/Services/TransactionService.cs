@@ -53,6 +53,7 @@ namespace BLL.Services
             var transaction = _mapper.Map<TransactionCreateDTO, Transaction>(item);
 
             await _uow.TransactionRepository!.Create(transaction);
+            _uow.Commit();
 
             return transaction.Id;
         }
@@ -72,6 +73,7 @@ namespace BLL.Services
             var flat = await _uow.FlatRepository!.GetByID(item.FlatId);
             if (oldItem != null)
             {
+                var wasPaid = oldItem.Status == Common.Enums.TransactionStatus.Paid;
                 oldItem.Status = item.Status;
                 oldItem.Description = item.Description;
                 oldItem.Sum = item.Sum;
@@ -81,11 +83,11 @@ namespace BLL.Services
                 {
                     oldItem.InternalFlatId = flat.InternalId;
                     oldItem.Flat = flat;
-                    if (item.IsFlatBalance)
+                    if (item.IsFlatBalance && !wasPaid)
                     {
                         flat.Balance -= item.Sum;
                     }
-                    else
+                    else if (!wasPaid)
                     {
                         flat.Landlord.Balance -= item.Sum;
                         await _uow.LandlordRepository.Update(flat.Landlord);
