@@ -71,7 +71,7 @@ public class ExpensesService : IExpensesService
         }
 
         var tenant = (await _uow.FlatRepository.GetByPredicate(x => x.Id == expnese.FlatId)).FirstOrDefault()
-            .RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.STATUS_ACTIVE)?.Tenant;
+            .RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.Active)?.Tenant;
 
         var tenantDTO = _mapper.Map<Tenant, TenantDTO>(tenant);
 
@@ -86,12 +86,12 @@ public class ExpensesService : IExpensesService
         _uow.Commit();
 
         Flat flat = (await _uow.FlatRepository.GetFullModels(x => x.Id == item.FlatId)).FirstOrDefault();
-        Tenant tenant = flat?.RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.STATUS_ACTIVE)?.Tenant;
+        Tenant tenant = flat?.RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.Active)?.Tenant;
 
-        var expensess = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == item.FlatId && x.Status == ExpensesStatus.INWORK);
+        var expensess = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == item.FlatId && x.Status == ExpensesStatus.Actual);
 
         List<DAL.Entities.Expenses> expensesToSum = expensess.ToList();
-        expensesToSum.RemoveAll(x => x.Type == ExpensesType.WATER);
+        expensesToSum.RemoveAll(x => x.Type == ExpensesType.Water);
 
         ExpensesNotifyDTO expensesNotify = new()
         {
@@ -108,7 +108,7 @@ public class ExpensesService : IExpensesService
         Flat flat = (await _uow.FlatRepository.GetFullModels(x => x.Id == flatId))!.FirstOrDefault();
 
         var costs = flat.Expenses
-            .Where(x => x.Status == ExpensesStatus.INWORK);
+            .Where(x => x.Status == ExpensesStatus.Actual);
 
         await AddRent(costs, flatId);
         await AddAdministrations(costs, flatId);
@@ -120,9 +120,9 @@ public class ExpensesService : IExpensesService
 
     public async Task<IEnumerable<ExpensesDTO>> GetTenantInvoicr(int flatId)
     {
-        var tenantExpenses = (await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == flatId && x.Status == ExpensesStatus.INWORK)).ToList();
-        var forInvoice = tenantExpenses.Where(x => x.Type is ExpensesType.RENT or ExpensesType.ADMINISTRATIONS or ExpensesType.UTILITIES
-        or ExpensesType.DETERGENT or ExpensesType.ADVERTISING or ExpensesType.WATER || x.Type == ExpensesType.GAS);
+        var tenantExpenses = (await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == flatId && x.Status == ExpensesStatus.Actual)).ToList();
+        var forInvoice = tenantExpenses.Where(x => x.Type is ExpensesType.Rent or ExpensesType.ADMINISTRATIONS or ExpensesType.UTILITIES
+        or ExpensesType.DETERGENT or ExpensesType.ADVERTISING or ExpensesType.Water || x.Type == ExpensesType.GAS);
 
         return _mapper.Map<IEnumerable<ExpensesDTO>>(forInvoice);
     }
@@ -132,7 +132,7 @@ public class ExpensesService : IExpensesService
         var expenses = (await _uow.ExpensesRepository.GetByPredicate(x => x.Id == expensesId)).FirstOrDefault();
         var existingCosts = await GetTenantInvoicr(expenses.FlatId);
         var flat = (await _uow.FlatRepository.GetFullModels(x => x.Id == expenses.FlatId)).FirstOrDefault();
-        var emailTenant = flat?.RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.STATUS_ACTIVE)?.Tenant.Email;
+        var emailTenant = flat?.RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.Active)?.Tenant.Email;
 
         var oldPayment = _flatService.GetOldMonthlyPayment(existingCosts.ToList(), expenses.Type, oldSum);
         var newPayment = _flatService.GetMonthlyPayment(existingCosts.ToList());
@@ -164,19 +164,19 @@ public class ExpensesService : IExpensesService
 
     private async Task AddRent(IEnumerable<Expenses> costs, int flatId)
     {
-        var actualRent = costs.Where(x => x.Type == ExpensesType.RENT)
+        var actualRent = costs.Where(x => x.Type == ExpensesType.Rent)
             .MaxBy(x => x.CreateTime);
 
         ExpensesCreateDTO newRentDTO;
         if (actualRent != null)
         {
-            newRentDTO = new ExpensesCreateDTO(ExpensesType.RENT, ExpensesStatus.INWORK,
+            newRentDTO = new ExpensesCreateDTO(ExpensesType.Rent, ExpensesStatus.Actual,
                 DateTime.UtcNow, (decimal)actualRent.Value, actualRent.AccountNumber,
                 actualRent.FlatId);
         }
         else
         {
-            newRentDTO = new ExpensesCreateDTO(ExpensesType.RENT, ExpensesStatus.INWORK,
+            newRentDTO = new ExpensesCreateDTO(ExpensesType.Rent, ExpensesStatus.Actual,
                 DateTime.UtcNow, 0, "000", flatId);
         }
 
@@ -192,13 +192,13 @@ public class ExpensesService : IExpensesService
         ExpensesCreateDTO newAdministrationsDTO = null;
         if (actualAdministrations != null)
         {
-            newAdministrationsDTO = new ExpensesCreateDTO(ExpensesType.ADMINISTRATIONS, ExpensesStatus.INWORK,
+            newAdministrationsDTO = new ExpensesCreateDTO(ExpensesType.ADMINISTRATIONS, ExpensesStatus.Actual,
                 DateTime.UtcNow, (decimal)actualAdministrations.Value, actualAdministrations.AccountNumber,
                 actualAdministrations.FlatId);
         }
         else
         {
-            newAdministrationsDTO = new ExpensesCreateDTO(ExpensesType.ADMINISTRATIONS, ExpensesStatus.INWORK,
+            newAdministrationsDTO = new ExpensesCreateDTO(ExpensesType.ADMINISTRATIONS, ExpensesStatus.Actual,
                 DateTime.UtcNow, 0, "0000", flatId);
         }
 
@@ -214,13 +214,13 @@ public class ExpensesService : IExpensesService
         ExpensesCreateDTO newUtilieDTO;
         if (actualUtilities != null)
         {
-            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.INWORK,
+            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
                 DateTime.UtcNow, (decimal)actualUtilities.Value, actualUtilities.AccountNumber,
                 actualUtilities.FlatId);
         }
         else
         {
-            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.INWORK,
+            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
                 DateTime.UtcNow, 0, "000", flatId);
         }
 
@@ -236,13 +236,13 @@ public class ExpensesService : IExpensesService
         ExpensesCreateDTO newGasDTO;
         if (actualGas != null)
         {
-            newGasDTO = new ExpensesCreateDTO(ExpensesType.GAS, ExpensesStatus.INWORK,
+            newGasDTO = new ExpensesCreateDTO(ExpensesType.GAS, ExpensesStatus.Actual,
                 DateTime.UtcNow, (decimal)actualGas.Value, actualGas.AccountNumber,
                 actualGas.FlatId);
         }
         else
         {
-            newGasDTO = new ExpensesCreateDTO(ExpensesType.GAS, ExpensesStatus.INWORK,
+            newGasDTO = new ExpensesCreateDTO(ExpensesType.GAS, ExpensesStatus.Actual,
                 DateTime.UtcNow, 0, "000", flatId);
         }
 

@@ -3,6 +3,5 @@ namespace Common.Enums;
 public enum ExpensesStatus
 {
     Actual,
-    Closed,
-    INWORK = Actual
+    Closed
 }

@@ -13,7 +13,5 @@ public enum ExpensesType
     UTILITIES,
     DETERGENT,
     ADVERTISING,
-    GAS,
-    RENT = Rent,
-    WATER = Water
+    GAS
 }

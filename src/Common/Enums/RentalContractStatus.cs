@@ -3,6 +3,5 @@ namespace Common.Enums;
 public enum RentalContractStatus
 {
     Active,
-    Closed,
-    STATUS_ACTIVE = Active
+    Closed
 }
