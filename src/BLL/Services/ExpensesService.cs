@@ -27,9 +27,9 @@ public class ExpensesService : IExpensesService
 
     public async Task<IEnumerable<ExpensesDTO>> GetAll()
     {
-        IEnumerable<DAL.Entities.Expenses> allExpensess = await _uow.ExpensesRepository.GetAll();
+        IEnumerable<DAL.Entities.Expenses> allExpenses = await _uow.ExpensesRepository.GetAll();
 
-        IEnumerable<ExpensesDTO> allExpensesDTOs = _mapper.Map<IEnumerable<DAL.Entities.Expenses>, IEnumerable<ExpensesDTO>>(allExpensess);
+        IEnumerable<ExpensesDTO> allExpensesDTOs = _mapper.Map<IEnumerable<DAL.Entities.Expenses>, IEnumerable<ExpensesDTO>>(allExpenses);
 
         return allExpensesDTOs;
     }
@@ -51,26 +51,26 @@ public class ExpensesService : IExpensesService
 
     public async Task<IEnumerable<ExpensesDTO>> GetAllByFlatId(int flatId)
     {
-        IEnumerable<DAL.Entities.Expenses> allExpensess = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == flatId);
+        IEnumerable<DAL.Entities.Expenses> allExpenses = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == flatId);
 
-        IEnumerable<ExpensesDTO> allExpensesDTOs = _mapper.Map<IEnumerable<DAL.Entities.Expenses>, IEnumerable<ExpensesDTO>>(allExpensess);
+        IEnumerable<ExpensesDTO> allExpensesDTOs = _mapper.Map<IEnumerable<DAL.Entities.Expenses>, IEnumerable<ExpensesDTO>>(allExpenses);
 
         return allExpensesDTOs.OrderByDescending(x => x.Id);
     }
 
     public async Task<TenantDTO> GetTenantByExpensesId(int id)
     {
-        var tenants = await _uow.ExpensesRepository
+        var expenses = await _uow.ExpensesRepository
             .GetByPredicate(x => x.Id == id);
 
-        var expnese = tenants.FirstOrDefault();
+        var expense = expenses.FirstOrDefault();
 
-        if (expnese == null)
+        if (expense == null)
         {
             return null;
         }
 
-        var tenant = (await _uow.FlatRepository.GetByPredicate(x => x.Id == expnese.FlatId)).FirstOrDefault()
+        var tenant = (await _uow.FlatRepository.GetByPredicate(x => x.Id == expense.FlatId)).FirstOrDefault()
             .RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.Active)?.Tenant;
 
         var tenantDTO = _mapper.Map<Tenant, TenantDTO>(tenant);
@@ -88,9 +88,9 @@ public class ExpensesService : IExpensesService
         Flat flat = (await _uow.FlatRepository.GetFullModels(x => x.Id == item.FlatId)).FirstOrDefault();
         Tenant tenant = flat?.RentalContracts.FirstOrDefault(x => x.Status == Common.Enums.RentalContractStatus.Active)?.Tenant;
 
-        var expensess = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == item.FlatId && x.Status == ExpensesStatus.Actual);
+        var actualExpenses = await _uow.ExpensesRepository.GetByPredicate(x => x.FlatId == item.FlatId && x.Status == ExpensesStatus.Actual);
 
-        List<DAL.Entities.Expenses> expensesToSum = expensess.ToList();
+        List<DAL.Entities.Expenses> expensesToSum = actualExpenses.ToList();
         expensesToSum.RemoveAll(x => x.Type == ExpensesType.Water);
 
         ExpensesNotifyDTO expensesNotify = new()
@@ -211,21 +211,21 @@ public class ExpensesService : IExpensesService
         var actualUtilities = costs.Where(x => x.Type == ExpensesType.UTILITIES)
             .MaxBy(x => x.CreateTime);
 
-        ExpensesCreateDTO newUtilieDTO;
+        ExpensesCreateDTO newUtilitiesDTO;
         if (actualUtilities != null)
         {
-            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
+            newUtilitiesDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
                 DateTime.UtcNow, (decimal)actualUtilities.Value, actualUtilities.AccountNumber,
                 actualUtilities.FlatId);
         }
         else
         {
-            newUtilieDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
+            newUtilitiesDTO = new ExpensesCreateDTO(ExpensesType.UTILITIES, ExpensesStatus.Actual,
                 DateTime.UtcNow, 0, "000", flatId);
         }
 
-        DAL.Entities.Expenses newUtilie = _mapper.Map<DAL.Entities.Expenses>(newUtilieDTO);
-        await _uow.ExpensesRepository.Create(newUtilie);
+        DAL.Entities.Expenses newUtilities = _mapper.Map<DAL.Entities.Expenses>(newUtilitiesDTO);
+        await _uow.ExpensesRepository.Create(newUtilities);
     }
 
     private async Task AddGas(IEnumerable<Expenses> costs, int flatId)
