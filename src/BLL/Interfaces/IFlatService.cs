@@ -9,7 +9,7 @@ public interface IFlatService
     Task<IEnumerable<FlatDTO>> GetAll();
     Task<IEnumerable<FlatContractDTO>> GetAllWithContract();
     decimal GetMonthlyPayment(IList<ExpensesDTO> expenses);
-    decimal GetOldMonthlyPayment(IList<ExpensesDTO> expenses, ExpensesType typeS, decimal oldSum);
+    decimal GetOldMonthlyPayment(IList<ExpensesDTO> expenses, ExpensesType changedType, decimal oldSum);
     Task<IEnumerable<FlatContractDTO>> GetAllWithContractByLandlordId(int landlordId);
     Task<FlatDTO> GetById(int? id);
     Task Delete(int? id);

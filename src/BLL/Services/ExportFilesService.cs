@@ -19,11 +19,11 @@ namespace BLL.Services
         private readonly IMapper _mapper;
         private readonly ITransactionService _transactionService;
 
-        public ExportFilesService(IUnitOfWork uow, IMapper mapper, ITransactionService service)
+        public ExportFilesService(IUnitOfWork uow, IMapper mapper, ITransactionService transactionService)
         {
             _uow = uow;
             _mapper = mapper;
-            _transactionService = service;
+            _transactionService = transactionService;
         }
 
         public async Task<IEnumerable<ExportFilesDTO>> GetAll()
@@ -49,7 +49,7 @@ namespace BLL.Services
             if (export != null)
             {
                 await _uow.ExportFilesRepository.Delete(x => x.Id == id.Value);
-                await _uow.TransactionRepository.Delete(X => X.ExportFilesId == id.Value);
+                await _uow.TransactionRepository.Delete(x => x.ExportFilesId == id.Value);
 
                 _uow.Commit();
             }

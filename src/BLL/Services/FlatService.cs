@@ -38,11 +38,11 @@ namespace BLL.Services
             var allFlatsWithContract = allFlats.GroupJoin(allActiveContracts,
                                 flat => flat.Id,
                                 contract => contract.FlatId,
-                                (flat, contract) => new FlatContractDTO()
+                                (flat, contracts) => new FlatContractDTO()
                                 {
                                     Flat = flat,
                                     Rent = GetMonthlyPayment(_mapper.Map<IList<BLL.DTO.Expenses.ExpensesDTO>>(flat.Expenses)),
-                                    ActualContract = _mapper.Map<DAL.Entities.RentalContract, RentalContractDTO>(contract.FirstOrDefault()),
+                                    ActualContract = _mapper.Map<DAL.Entities.RentalContract, RentalContractDTO>(contracts.FirstOrDefault()),
                                    
                                 }
                         ).ToList();
@@ -65,16 +65,16 @@ namespace BLL.Services
             return sumOfExpenses;
         }
 
-        public decimal GetOldMonthlyPayment(IList<BLL.DTO.Expenses.ExpensesDTO> expenses, ExpensesType typeS, decimal oldSum)
+        public decimal GetOldMonthlyPayment(IList<BLL.DTO.Expenses.ExpensesDTO> expenses, ExpensesType changedType, decimal oldSum)
         {
             var currentExpenses = expenses.Where(x => x.Status == ExpensesStatus.Actual);
-            var electricity = typeS != ExpensesType.Electricity ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Electricity)?.Value ?? decimal.Zero : oldSum;
-            var furniture = typeS != ExpensesType.Furniture ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Furniture)?.Value ?? decimal.Zero : oldSum;
-            var heat = typeS != ExpensesType.Heat ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Heat)?.Value ?? decimal.Zero : oldSum;
-            var internet = typeS != ExpensesType.Internet ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Internet)?.Value ?? decimal.Zero : oldSum;
-            var rent = typeS != ExpensesType.Rent ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Rent)?.Value ?? decimal.Zero : oldSum;
-            var water = typeS != ExpensesType.Water ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Water)?.Value ?? decimal.Zero : oldSum;
-            var other = typeS != ExpensesType.Other ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Other)?.Value ?? decimal.Zero : oldSum;
+            var electricity = changedType != ExpensesType.Electricity ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Electricity)?.Value ?? decimal.Zero : oldSum;
+            var furniture = changedType != ExpensesType.Furniture ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Furniture)?.Value ?? decimal.Zero : oldSum;
+            var heat = changedType != ExpensesType.Heat ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Heat)?.Value ?? decimal.Zero : oldSum;
+            var internet = changedType != ExpensesType.Internet ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Internet)?.Value ?? decimal.Zero : oldSum;
+            var rent = changedType != ExpensesType.Rent ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Rent)?.Value ?? decimal.Zero : oldSum;
+            var water = changedType != ExpensesType.Water ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Water)?.Value ?? decimal.Zero : oldSum;
+            var other = changedType != ExpensesType.Other ? currentExpenses.LastOrDefault(x => x.Type == ExpensesType.Other)?.Value ?? decimal.Zero : oldSum;
             var sumOfExpenses = rent + heat + furniture + internet + electricity + water + other;
 
             return sumOfExpenses;
