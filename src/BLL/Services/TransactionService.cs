@@ -10,7 +10,6 @@ namespace BLL.Services
     {
         private readonly IUnitOfWork _uow;
         private readonly IMapper _mapper;
-        ITransactionService _transactionServiceImplementation;
 
         public TransactionService(IUnitOfWork uow, IMapper mapper)
         {
